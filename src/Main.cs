@@ -17,11 +17,96 @@ namespace Blocktool_Super_Deluxe
         {
             InitializeComponent();
             this.Text = Hack.btsdstring;
+            typeComboBox.SelectedIndex = (int)BlockInfo.BlockProgram.ASM;
         }
 
         private void Main_Load(object sender, EventArgs e)
         {
             bdb.OpenDB();
+            ShowBlocks();
+        }
+
+        /// <summary>
+        /// Redraw the block database list; its indexes are those of the sorted database
+        /// </summary>
+        private void ShowBlocks()
+        {
+            bdb.BlockDatabase.Sort();
+            blockListBox.Items.Clear();
+            foreach (BlockInfo bi in bdb.BlockDatabase)
+                blockListBox.Items.Add(bi.BlockID + " " + bi.BlockName);
+        }
+
+        private void blockListBox_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (blockListBox.SelectedIndex < 0)
+                return;
+            BlockInfo bi = (BlockInfo)bdb.BlockDatabase[blockListBox.SelectedIndex];
+            blockIDNumericUpDown.Value = bi.BlockID;
+            nameTextBox.Text = bi.BlockName;
+            descriptionTextBox.Text = bi.BlockDescription;
+            typeComboBox.SelectedIndex = (int)bi.BlockType;
+            asmFileTextBox.Text = bi.ASMFileName;
+            binFileTextBox.Text = bi.BINFileName;
+            // In the order of GetOffsetArray
+            NumericUpDown[] offsets = { offsetMarioBelowNumericUpDown, offsetMarioAboveNumericUpDown, offsetMarioSidesNumericUpDown,
+                                        offsetSpriteVNumericUpDown, offsetSpriteHNumericUpDown, offsetCapeNumericUpDown, offsetFireballNumericUpDown };
+            for (int i = 0; i < offsets.Length; i++)
+                offsets[i].Value = bi.GetOffsetArray()[i];
+            relocTextBox.Text = string.Join(", ", Array.ConvertAll(bi.RelocOffsets, r => Convert.ToString(r, 16).ToUpper()));
+        }
+
+        private void saveBlockButton_Click(object sender, EventArgs e)
+        {
+            int[] reloc;
+            try
+            {
+                reloc = Array.ConvertAll(relocTextBox.Text.Split(new char[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries), r => Convert.ToInt32(r, 16));
+            }
+            catch (FormatException)
+            {
+                MessageBox.Show("The reloc offsets must be hex numbers separated by commas or spaces", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+            BlockInfo bi = null;
+            foreach (BlockInfo b in bdb.BlockDatabase)
+            {
+                if (b.BlockID == (int)blockIDNumericUpDown.Value)
+                {
+                    bi = b;
+                    break;
+                }
+            }
+            if (bi == null)
+            {
+                bi = new BlockInfo();
+                bi.BlockID = (int)blockIDNumericUpDown.Value;
+                bdb.BlockDatabase.Add(bi);
+            }
+            bi.BlockName = nameTextBox.Text;
+            bi.BlockDescription = descriptionTextBox.Text;
+            bi.BlockType = (BlockInfo.BlockProgram)typeComboBox.SelectedIndex;
+            bi.ASMFileName = asmFileTextBox.Text;
+            bi.BINFileName = binFileTextBox.Text;
+            bi.OffsetMarioBelow = (int)offsetMarioBelowNumericUpDown.Value;
+            bi.OffsetMarioAbove = (int)offsetMarioAboveNumericUpDown.Value;
+            bi.OffsetMarioSides = (int)offsetMarioSidesNumericUpDown.Value;
+            bi.OffsetSpriteV = (int)offsetSpriteVNumericUpDown.Value;
+            bi.OffsetSpriteH = (int)offsetSpriteHNumericUpDown.Value;
+            bi.OffsetCapeSide = (int)offsetCapeNumericUpDown.Value;
+            bi.OffsetFireball = (int)offsetFireballNumericUpDown.Value;
+            bi.RelocOffsets = reloc;
+            bdb.SaveDB();
+            ShowBlocks();
+        }
+
+        private void deleteBlockButton_Click(object sender, EventArgs e)
+        {
+            if (blockListBox.SelectedIndex < 0)
+                return;
+            bdb.BlockDatabase.RemoveAt(blockListBox.SelectedIndex);
+            bdb.SaveDB();
+            ShowBlocks();
         }
 
         private void openROMToolStripMenuItem_Click(object sender, EventArgs e)

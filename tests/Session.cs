@@ -47,6 +47,16 @@ namespace Tests
             Main.MainMenuStrip.Items.OfType<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.Find(name, false)).First().PerformClick();
         }
 
+        public T Get<T>(string name) where T : Control
+        {
+            return (T)Main.Controls.Find(name, true)[0];
+        }
+
+        public void Press(string button)
+        {
+            Get<Button>(button).PerformClick();
+        }
+
         public void Open(string path)
         {
             files.Enqueue(path);
