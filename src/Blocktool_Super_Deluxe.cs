@@ -721,7 +721,10 @@ namespace Blocktool_Super_Deluxe {
         }
         private void SetBlockPointer(ROM rom, int map16, int offset)
         {
-            Array.Copy(BitConverter.GetBytes(General.PC2LoROM(offset, rom.IsSA1)), 0, rom.ROMStore, hackoffset + tableoffset + RATSsize + map16 * 3, 3);
+            // 0xFFFFFF marks an empty entry, so it is written as it is
+            if (offset != 0xFFFFFF)
+                offset = General.PC2LoROM(offset, rom.IsSA1);
+            Array.Copy(BitConverter.GetBytes(offset), 0, rom.ROMStore, hackoffset + tableoffset + RATSsize + map16 * 3, 3);
         }
         public void RelocateMap16(ROM rom, int map16old, int map16new)
         {
