@@ -28,6 +28,7 @@ namespace Blocktool_Super_Deluxe
             this.fileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.openROMToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.saveROMToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.reinsertAllToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.exitToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.blockDatabaseGroupBox = new System.Windows.Forms.GroupBox();
             this.blockListBox = new System.Windows.Forms.ListBox();
@@ -61,6 +62,13 @@ namespace Blocktool_Super_Deluxe
             this.relocTextBox = new System.Windows.Forms.TextBox();
             this.saveBlockButton = new System.Windows.Forms.Button();
             this.deleteBlockButton = new System.Windows.Forms.Button();
+            this.insertedBlocksGroupBox = new System.Windows.Forms.GroupBox();
+            this.insertedListBox = new System.Windows.Forms.ListBox();
+            this.map16Label = new System.Windows.Forms.Label();
+            this.map16TextBox = new System.Windows.Forms.TextBox();
+            this.insertButton = new System.Windows.Forms.Button();
+            this.removeButton = new System.Windows.Forms.Button();
+            this.moveButton = new System.Windows.Forms.Button();
             this.menuStrip1.SuspendLayout();
             this.blockDatabaseGroupBox.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.blockIDNumericUpDown)).BeginInit();
@@ -71,6 +79,7 @@ namespace Blocktool_Super_Deluxe
             ((System.ComponentModel.ISupportInitialize)(this.offsetSpriteHNumericUpDown)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.offsetCapeNumericUpDown)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.offsetFireballNumericUpDown)).BeginInit();
+            this.insertedBlocksGroupBox.SuspendLayout();
             this.SuspendLayout();
             // 
             // menuStrip1
@@ -79,13 +88,14 @@ namespace Blocktool_Super_Deluxe
             this.fileToolStripMenuItem});
             this.menuStrip1.Location = new System.Drawing.Point(0, 0);
             this.menuStrip1.Name = "menuStrip1";
-            this.menuStrip1.Size = new System.Drawing.Size(494, 24);
+            this.menuStrip1.Size = new System.Drawing.Size(792, 24);
             // 
             // fileToolStripMenuItem
             // 
             this.fileToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.openROMToolStripMenuItem,
             this.saveROMToolStripMenuItem,
+            this.reinsertAllToolStripMenuItem,
             this.exitToolStripMenuItem});
             this.fileToolStripMenuItem.Name = "fileToolStripMenuItem";
             this.fileToolStripMenuItem.Text = "File";
@@ -101,6 +111,12 @@ namespace Blocktool_Super_Deluxe
             this.saveROMToolStripMenuItem.Name = "saveROMToolStripMenuItem";
             this.saveROMToolStripMenuItem.Text = "Save ROM";
             this.saveROMToolStripMenuItem.Click += new System.EventHandler(this.saveROMToolStripMenuItem_Click);
+            // 
+            // reinsertAllToolStripMenuItem
+            // 
+            this.reinsertAllToolStripMenuItem.Name = "reinsertAllToolStripMenuItem";
+            this.reinsertAllToolStripMenuItem.Text = "Reinsert all";
+            this.reinsertAllToolStripMenuItem.Click += new System.EventHandler(this.reinsertAllToolStripMenuItem_Click);
             // 
             // exitToolStripMenuItem
             // 
@@ -370,10 +386,68 @@ namespace Blocktool_Super_Deluxe
             this.deleteBlockButton.Text = "Delete block";
             this.deleteBlockButton.Click += new System.EventHandler(this.deleteBlockButton_Click);
             // 
+            // insertedBlocksGroupBox
+            // 
+            this.insertedBlocksGroupBox.Controls.Add(this.insertedListBox);
+            this.insertedBlocksGroupBox.Controls.Add(this.map16Label);
+            this.insertedBlocksGroupBox.Controls.Add(this.map16TextBox);
+            this.insertedBlocksGroupBox.Controls.Add(this.insertButton);
+            this.insertedBlocksGroupBox.Controls.Add(this.removeButton);
+            this.insertedBlocksGroupBox.Controls.Add(this.moveButton);
+            this.insertedBlocksGroupBox.Location = new System.Drawing.Point(490, 30);
+            this.insertedBlocksGroupBox.Name = "insertedBlocksGroupBox";
+            this.insertedBlocksGroupBox.Size = new System.Drawing.Size(290, 440);
+            this.insertedBlocksGroupBox.Text = "Inserted blocks";
+            this.insertedBlocksGroupBox.Enabled = false;
+            // 
+            // insertedListBox
+            // 
+            this.insertedListBox.Location = new System.Drawing.Point(6, 19);
+            this.insertedListBox.Name = "insertedListBox";
+            this.insertedListBox.Size = new System.Drawing.Size(278, 355);
+            // 
+            // map16Label
+            // 
+            this.map16Label.Location = new System.Drawing.Point(6, 383);
+            this.map16Label.Name = "map16Label";
+            this.map16Label.Size = new System.Drawing.Size(50, 15);
+            this.map16Label.Text = "Map16";
+            // 
+            // map16TextBox
+            // 
+            this.map16TextBox.Location = new System.Drawing.Point(60, 380);
+            this.map16TextBox.Name = "map16TextBox";
+            this.map16TextBox.Size = new System.Drawing.Size(60, 20);
+            // 
+            // insertButton
+            // 
+            this.insertButton.Location = new System.Drawing.Point(6, 406);
+            this.insertButton.Name = "insertButton";
+            this.insertButton.Size = new System.Drawing.Size(85, 25);
+            this.insertButton.Text = "Insert";
+            this.insertButton.Click += new System.EventHandler(this.insertButton_Click);
+            // 
+            // removeButton
+            // 
+            this.removeButton.Location = new System.Drawing.Point(99, 406);
+            this.removeButton.Name = "removeButton";
+            this.removeButton.Size = new System.Drawing.Size(85, 25);
+            this.removeButton.Text = "Remove";
+            this.removeButton.Click += new System.EventHandler(this.removeButton_Click);
+            // 
+            // moveButton
+            // 
+            this.moveButton.Location = new System.Drawing.Point(192, 406);
+            this.moveButton.Name = "moveButton";
+            this.moveButton.Size = new System.Drawing.Size(85, 25);
+            this.moveButton.Text = "Move";
+            this.moveButton.Click += new System.EventHandler(this.moveButton_Click);
+            // 
             // Main
             // 
-            this.ClientSize = new System.Drawing.Size(494, 482);
+            this.ClientSize = new System.Drawing.Size(792, 482);
             this.Controls.Add(this.blockDatabaseGroupBox);
+            this.Controls.Add(this.insertedBlocksGroupBox);
             this.Controls.Add(this.menuStrip1);
             this.MainMenuStrip = this.menuStrip1;
             this.Name = "Main";
@@ -390,6 +464,8 @@ namespace Blocktool_Super_Deluxe
             ((System.ComponentModel.ISupportInitialize)(this.offsetSpriteHNumericUpDown)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.offsetCapeNumericUpDown)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.offsetFireballNumericUpDown)).EndInit();
+            this.insertedBlocksGroupBox.ResumeLayout(false);
+            this.insertedBlocksGroupBox.PerformLayout();
             this.ResumeLayout(false);
             this.PerformLayout();
         }
@@ -400,6 +476,7 @@ namespace Blocktool_Super_Deluxe
         private System.Windows.Forms.ToolStripMenuItem fileToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem openROMToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem saveROMToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem reinsertAllToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem exitToolStripMenuItem;
         private System.Windows.Forms.GroupBox blockDatabaseGroupBox;
         private System.Windows.Forms.ListBox blockListBox;
@@ -433,5 +510,12 @@ namespace Blocktool_Super_Deluxe
         private System.Windows.Forms.TextBox relocTextBox;
         private System.Windows.Forms.Button saveBlockButton;
         private System.Windows.Forms.Button deleteBlockButton;
+        private System.Windows.Forms.GroupBox insertedBlocksGroupBox;
+        private System.Windows.Forms.ListBox insertedListBox;
+        private System.Windows.Forms.Label map16Label;
+        private System.Windows.Forms.TextBox map16TextBox;
+        private System.Windows.Forms.Button insertButton;
+        private System.Windows.Forms.Button removeButton;
+        private System.Windows.Forms.Button moveButton;
     }
 }

@@ -122,6 +122,8 @@ namespace Blocktool_Super_Deluxe
             bks.OpenBII(rom, bdb);
             hack.ValidateInsertion(rom, bdb, bks);
             this.Text = Hack.btsdstring + " - " + rom.ROMSafeFileName;
+            insertedBlocksGroupBox.Enabled = true;
+            ShowInserted();
         }
 
         private void saveROMToolStripMenuItem_Click(object sender, EventArgs e)
@@ -131,6 +133,97 @@ namespace Blocktool_Super_Deluxe
                 rom.SaveROM();
                 bks.SaveBI(rom, bdb);
                 bdb.SaveDSC(rom.ROMFileName, bks);
+            }
+        }
+
+        /// <summary>
+        /// Redraw the insertion record list; its indexes are those of the sorted record
+        /// </summary>
+        private void ShowInserted()
+        {
+            bks.BlockKeys.Sort();
+            insertedListBox.Items.Clear();
+            foreach (BlockInsertInfo bii in bks.BlockKeys)
+            {
+                string name = "";
+                foreach (BlockInfo bi in bdb.BlockDatabase)
+                {
+                    if (bi.BlockID == bii.BlockID)
+                    {
+                        name = bi.BlockName;
+                        break;
+                    }
+                }
+                insertedListBox.Items.Add(Convert.ToString(bii.Map16, 16).ToUpper() + " " + bii.BlockID + " " + name);
+            }
+        }
+
+        /// <summary>
+        /// Read the Map16 box
+        /// </summary>
+        /// <returns>The Map16 number, -1 after a message when it isn't hex from 0 to FFF or already holds a block</returns>
+        private int ReadMap16()
+        {
+            int map16;
+            bool ok = int.TryParse(map16TextBox.Text, System.Globalization.NumberStyles.HexNumber, null, out map16) && map16 <= 0xFFF;
+            foreach (BlockInsertInfo bii in bks.BlockKeys)
+            {
+                if (bii.Map16 == map16)
+                    ok = false;
+            }
+            if (ok)
+                return map16;
+            MessageBox.Show("The Map16 number must be hex from 0 to FFF, and not hold a block already", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            return -1;
+        }
+
+        private void insertButton_Click(object sender, EventArgs e)
+        {
+            if (blockListBox.SelectedIndex < 0)
+                return;
+            int map16 = ReadMap16();
+            if (map16 < 0)
+                return;
+            BlockInsertInfo bii = new BlockInsertInfo();
+            bii.Map16 = map16;
+            bii.BlockID = ((BlockInfo)bdb.BlockDatabase[blockListBox.SelectedIndex]).BlockID;
+            if (hack.InsertBlockROM(bii, bdb, rom))
+                bks.BlockKeys.Add(bii);
+            ShowInserted();
+        }
+
+        private void removeButton_Click(object sender, EventArgs e)
+        {
+            if (insertedListBox.SelectedIndex < 0)
+                return;
+            BlockInsertInfo bii = (BlockInsertInfo)bks.BlockKeys[insertedListBox.SelectedIndex];
+            hack.DeleteBlockROM(bii.Map16, rom);
+            bks.BlockKeys.Remove(bii);
+            ShowInserted();
+        }
+
+        private void moveButton_Click(object sender, EventArgs e)
+        {
+            if (insertedListBox.SelectedIndex < 0)
+                return;
+            int map16 = ReadMap16();
+            if (map16 < 0)
+                return;
+            BlockInsertInfo bii = (BlockInsertInfo)bks.BlockKeys[insertedListBox.SelectedIndex];
+            hack.RelocateMap16(rom, bii.Map16, map16);
+            bii.Map16 = map16;
+            ShowInserted();
+        }
+
+        private void reinsertAllToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (rom.IsROMLoaded)
+            {
+                foreach (BlockInsertInfo bii in bks.BlockKeys)
+                {
+                    hack.DeleteBlockROM(bii.Map16, rom);
+                    hack.InsertBlockROM(bii, bdb, rom);
+                }
             }
         }
 
