@@ -26,13 +26,13 @@ namespace Tests
         readonly Timer timer = new Timer();
 
         /// <summary>
-        /// Opens the window; a fresh session first removes what earlier tests left in the program's
+        /// Opens the window; a fresh session first removes the database and records that earlier tests left in the program's
         /// folder.
         /// </summary>
         public Session(bool fresh = true)
         {
             if (fresh)
-                foreach (string f in Directory.GetFiles(Dir, "*.*").Where(f => new[] { ".db", ".dbk", ".dsc", ".smc" }.Contains(Path.GetExtension(f))))
+                foreach (string f in Directory.GetFiles(Dir, "*.*").Where(f => new[] { ".db", ".dbk", ".dsc" }.Contains(Path.GetExtension(f))))
                     File.Delete(f);
             timer.Interval = 50;
             timer.Tick += Answer;

@@ -47,7 +47,7 @@ namespace Tests
         public void OpenPatchesAndSaveWritesTheROMAndRecords()
         {
             string path = Session.WriteROM("good.smc");
-            using (Session s = new Session(false))
+            using (Session s = new Session())
             {
                 s.Open(path);
                 Assert.Equal(0x80008, General.StringSearch(Hack.btsdstring, s.Main.rom.ROMStore, 0));
@@ -73,7 +73,7 @@ namespace Tests
         {
             string path = Session.WriteROM("old.smc");
             int table = 0x200 + 0x80000 + 8 + 0x6B + 0x123 * 3;
-            using (Session s = new Session(false))
+            using (Session s = new Session())
             {
                 s.Open(path);
                 s.Main.bdb.BlockDatabase.Add(new BlockInfo { BlockID = 7 });
