@@ -19,6 +19,11 @@ namespace Tests
     class Session : IDisposable
     {
         public static readonly string Dir = Application.StartupPath;
+        /// <summary>
+        /// xunit's runner waits on a Task.Delay as the process exits; Mono aborts when that is the
+        /// first use of its timers, so one is used first here.
+        /// </summary>
+        static readonly bool timers = System.Threading.Tasks.Task.Delay(1).Wait(1000);
         public readonly Main Main;
         /// <summary>Each message box shown, as "caption: text".</summary>
         public readonly List<string> Messages = new List<string>();
