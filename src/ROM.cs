@@ -70,11 +70,13 @@ namespace Blocktool_Super_Deluxe
                     {
                         fs.Seek(0x200, SeekOrigin.Begin);//Skip the header
                         BinaryReader br = new BinaryReader(fs);
-                        romstore = br.ReadBytes((int)fs.Length - headersize);//-0x200: We don't want a header, do we?
+                        byte[] data = br.ReadBytes((int)fs.Length - headersize);//-0x200: We don't want a header, do we?
                         // The first "Lunar Magic" must sit exactly at 0x7F0A0. Finding it
-                        // elsewhere, or earlier, counts as not saved by the editor.
-                        if (General.StringSearch(lmstring, romstore, 0) == lmstringoffset)
+                        // elsewhere, or earlier, counts as not saved by the editor, and leaves
+                        // the image loaded before in romstore.
+                        if (General.StringSearch(lmstring, data, 0) == lmstringoffset)
                         {
+                            romstore = data;
                             romfilename = ofd.FileName;
                             FileInfo fi = new FileInfo(romfilename);
                             romsafefilename = fi.Name;
@@ -111,6 +113,12 @@ namespace Blocktool_Super_Deluxe
                 catch (UnauthorizedAccessException)
                 {
                     MessageBox.Show("Application doesn't have authorized access", "Error", MessageBoxButtons.OK,
+                        MessageBoxIcon.Error);
+                    return OpenROMResult.Failed;
+                }
+                catch (IOException)
+                {
+                    MessageBox.Show("The file is being used by another process or is otherwise inaccessible", "Error", MessageBoxButtons.OK,
                         MessageBoxIcon.Error);
                     return OpenROMResult.Failed;
                 }

@@ -27,7 +27,8 @@ namespace Tests
         public readonly Main Main;
         /// <summary>Each message box shown, as "caption: text".</summary>
         public readonly List<string> Messages = new List<string>();
-        readonly Queue<string> files = new Queue<string>();
+        /// <summary>The files that the next open dialogs are answered with.</summary>
+        public readonly Queue<string> Files = new Queue<string>();
         readonly Timer timer = new Timer();
 
         /// <summary>
@@ -64,7 +65,7 @@ namespace Tests
 
         public void Open(string path)
         {
-            files.Enqueue(path);
+            Files.Enqueue(path);
             Click("openROMToolStripMenuItem");
         }
 
@@ -77,10 +78,10 @@ namespace Tests
                     Messages.Add(f.Text + ": " + f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
                     f.Close();
                 }
-                else if (f != Main && files.Count > 0)
+                else if (f != Main && Files.Count > 0)
                 {
                     ComboBox name = AllControls(f).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.Text == "");
-                    name.Text = files.Dequeue();
+                    name.Text = Files.Dequeue();
                     AllControls(f).OfType<Button>().First(b => b.Text == "Open").PerformClick();
                 }
             }

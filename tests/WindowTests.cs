@@ -37,7 +37,11 @@ namespace Tests
             {
                 s.Open(Session.WriteROM("noheader.smc", 0x100000));
                 s.Open(Session.WriteROM("nolm.smc", 0x100200, 0x7F0B0));
-                Assert.Equal(new[] { "Error: This ROM has no 0x200 byte header", "Error: This isn't a SMW ROM that has been saved in Lunar Magic" }, s.Messages);
+                string locked = Session.WriteROM("locked.smc");
+                using (new FileStream(locked, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+                    s.Open(locked);
+                Assert.Equal(new[] { "Error: This ROM has no 0x200 byte header", "Error: This isn't a SMW ROM that has been saved in Lunar Magic",
+                    "Error: The file is being used by another process or is otherwise inaccessible" }, s.Messages);
                 Assert.False(s.Main.rom.IsROMLoaded);
                 Assert.Equal(Hack.btsdstring, s.Main.Text);
             }
@@ -56,14 +60,17 @@ namespace Tests
                 Assert.True(File.Exists(Path.Combine(Session.Dir, "good.dbk")));
                 Assert.EndsWith("good.smc", s.Main.Text);
 
-                // A failed open keeps the loaded ROM.
+                // A failed open keeps the loaded ROM, also when it is tried on the loaded ROM itself.
                 s.Open(Session.WriteROM("nolm.smc", 0x100200, 0x7F0B0));
                 Assert.True(s.Main.rom.IsROMLoaded);
+                s.Files.Enqueue(Path.Combine(Session.Dir, "nolm.smc"));
+                Assert.Equal(ROM.OpenROMResult.Failed, s.Main.rom.OpenROM());
 
                 s.Click("saveROMToolStripMenuItem");
                 byte[] file = File.ReadAllBytes(path);
                 Assert.True(file.Take(0x200).All(b => b == 0xAB));
                 Assert.Equal(s.Main.rom.ROMStore, file.Skip(0x200).ToArray());
+                Assert.Equal(0x80208, General.StringSearch(Hack.btsdstring, file, 0));
                 Assert.True(File.Exists(Path.Combine(Session.Dir, "good.dsc")));
             }
         }
