@@ -37,6 +37,11 @@ namespace Blocktool_Super_Deluxe
                     MessageBox.Show("File \"" + bi.BINFileName + "\" for block ID " + bi.BlockID + " is read only and can't be accessed",
                         "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
+                catch (IOException)
+                {
+                    MessageBox.Show("File \"" + bi.BINFileName + "\" for block ID " + bi.BlockID + " is being used by another process or is otherwise inaccessible",
+                        "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
                 catch (ArgumentException)
                 {
                     MessageBox.Show("An invalid filename was entered for block ID " + bi.BlockID + ".", "Error",

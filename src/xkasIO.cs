@@ -60,7 +60,16 @@ namespace Blocktool_Super_Deluxe
             #region Check if the ASM file exists
             if (File.Exists(bi.ASMFileName))
             {
-                WrapASM(bi.ASMFileName, offset, issa1);
+                try
+                {
+                    WrapASM(bi.ASMFileName, offset, issa1);
+                }
+                catch (IOException)
+                {
+                    MessageBox.Show("File \"" + bi.ASMFileName + "\" for block ID " + bi.BlockID + " is being used by another process or is otherwise inaccessible",
+                        "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return null;
+                }
 
                 #region Run XKas
                 Process p = new Process();

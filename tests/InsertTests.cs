@@ -115,15 +115,24 @@ namespace Tests
                 DatabaseTests.SaveBlock(s, 4, "Coin", BIN, "coin.bin", new int[7], "");
                 for (int i = 0; i < 3; i++)
                     Insert(s, i, (i + 1).ToString());
+                // Source files that another program holds locked
+                using (new FileStream(Path.Combine(Session.Dir, "bad.asm"), FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+                using (new FileStream(Path.Combine(Session.Dir, "coin.bin"), FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+                {
+                    Insert(s, 1, "4");
+                    Insert(s, 3, "4");
+                }
                 Assert.Equal("Error: File \"missing.asm\" for block ID 1 does not exist.", s.Messages[0]);
                 Assert.StartsWith("xkas error: Errors occurred during the assembly of bad.asm\n\n", s.Messages[1]);
                 Assert.StartsWith("Error: Out of range offset for block ID 3 has been found.", s.Messages[2]);
-                Assert.All(new[] { 1, 2, 3 }, m => Assert.Equal(0xFFFFFF, Pointer(s, m)));
+                Assert.Equal("Error: File \"bad.asm\" for block ID 2 is being used by another process or is otherwise inaccessible", s.Messages[3]);
+                Assert.Equal("Error: File \"coin.bin\" for block ID 4 is being used by another process or is otherwise inaccessible", s.Messages[4]);
+                Assert.All(new[] { 1, 2, 3, 4 }, m => Assert.Equal(0xFFFFFF, Pointer(s, m)));
 
                 Insert(s, 3, "5");
                 foreach (string map16 in new[] { "", "G1", "1000", "5" })
                     Insert(s, 3, map16);
-                Assert.Equal(Enumerable.Repeat("Error: The Map16 number must be hex from 0 to FFF, and not hold a block already", 4), s.Messages.Skip(3));
+                Assert.Equal(Enumerable.Repeat("Error: The Map16 number must be hex from 0 to FFF, and not hold a block already", 4), s.Messages.Skip(5));
                 Assert.Equal(new[] { "5 4 Coin" }, Inserted(s));
             }
         }
