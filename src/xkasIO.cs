@@ -82,6 +82,7 @@ namespace Blocktool_Super_Deluxe
 
                 string output = p.StandardOutput.ReadToEnd();
                 p.WaitForExit();
+                p.Dispose();
                 #endregion
 
                 #region Check if xkas was successful
