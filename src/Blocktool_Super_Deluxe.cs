@@ -399,7 +399,7 @@ namespace Blocktool_Super_Deluxe {
             // The hack's data begins 8 bytes before the marker string, matching the RATS header
             // size; every table and version lookup is relative to this offset, so it must be
             // recomputed after any repatch.
-            hackoffset = General.StringSearch(btsdstring, rom.ROMStore, 0) - 8;
+            hackoffset = General.StringSearch(btsdstring, rom.ROMStore, 0) - RATSsize;
             // Blocks already in the ROM must survive a repatch: their pointers are read out before
             // the old hack is cleared and written back into the new hack's table afterwards.
             if (versioncode > GetCodeVersion(rom))
@@ -418,7 +418,7 @@ namespace Blocktool_Super_Deluxe {
                 Array.Clear(rom.ROMStore, hackoffset, hackcodesize + RATSsize);
                 //patch new hack
                 PatchROM(rom);
-                hackoffset = General.StringSearch(btsdstring, rom.ROMStore, 0) - 8;
+                hackoffset = General.StringSearch(btsdstring, rom.ROMStore, 0) - RATSsize;
                 //set originals back
                 for (int i = 0; i < map16count; i++)
                 {
@@ -496,7 +496,7 @@ namespace Blocktool_Super_Deluxe {
             // e.g. a 0x120-byte body stores 0x011F and 0xFEE0.
             Array.Copy(BitConverter.GetBytes(source.Length - 1), 0, dest, offset + 4, 2);//2 bytes for source.Length-1
             Array.Copy(BitConverter.GetBytes(~(source.Length - 1)), 0, dest, offset + 6, 2);//2 bytes for NOT source.Length-1
-            Array.Copy(source, 0, dest, offset + 8, source.Length);
+            Array.Copy(source, 0, dest, offset + RATSsize, source.Length);
         }
         /// <param name="file">ROM file stored as an array of bytes</param>
         /// <returns>PC address of pointer to free space</returns>
@@ -504,11 +504,11 @@ namespace Blocktool_Super_Deluxe {
         {
             // Space is searched for header plus body, so the returned offset is where "STAR" goes
             // and the code begins 8 bytes later.
-            sizeneeded += 8; //add RATS size
+            sizeneeded += RATSsize;
             int offset = startoffset;
             int freespace = 0;
             int i;
-            while (freespace < sizeneeded && offset < file.Length - 8)
+            while (freespace < sizeneeded && offset < file.Length - RATSsize)
             {
                 //make sure can't insert in the bank which has $00 as data
                 if (offset / banksize == file[0x37626] || (offset / banksize == file[0x37626] - 1))
@@ -539,7 +539,7 @@ namespace Blocktool_Super_Deluxe {
                     {
                         // Skip the header, the stored length-minus-one and one more byte, landing
                         // just past the protected block, and restart the count there.
-                        offset += ((int)length + 8 + 1);//8 bytes for RATS, +1 for next free space
+                        offset += length + RATSsize + 1;//+1 for next free space
                         freespace = 0;
                         continue;
                     }

@@ -66,9 +66,9 @@ namespace Blocktool_Super_Deluxe
                     FileStream fs = new FileStream(ofd.FileName, FileMode.Open);
                     // A size of 0x200 past a whole number of 0x8000 banks marks a headered image.
                     // For example, 0x100200 bytes leaves 0x200. Any other size is rejected.
-                    if (fs.Length % 0x8000 == 0x200)//Lunar Magic always expands by banks and saves a header <_<
+                    if (fs.Length % banksize == headersize)//Lunar Magic always expands by banks and saves a header <_<
                     {
-                        fs.Seek(0x200, SeekOrigin.Begin);//Skip the header
+                        fs.Seek(headersize, SeekOrigin.Begin);//Skip the header
                         BinaryReader br = new BinaryReader(fs);
                         byte[] data = br.ReadBytes((int)fs.Length - headersize);//-0x200: We don't want a header, do we?
                         // The first "Lunar Magic" must sit exactly at 0x7F0A0. Finding it
@@ -84,7 +84,7 @@ namespace Blocktool_Super_Deluxe
                             // This must run after romstore is filled, because it reads bytes
                             // 0x7FD5 and 0x7FD6 of the image.
                             CheckCartType();
-                            if (General.StringSearch("Blocktool Super Deluxe", romstore, 0) >= 0)
+                            if (General.StringSearch(Hack.btsdstring, romstore, 0) >= 0)
                             {
                                 fs.Close();
                                 return OpenROMResult.SucceededPatched;
@@ -163,7 +163,7 @@ namespace Blocktool_Super_Deluxe
                 return;
             }
             // This skips the header, matching the 0x200 that OpenROM stripped.
-            fs.Seek(0x200, SeekOrigin.Begin);//Skip the header
+            fs.Seek(headersize, SeekOrigin.Begin);//Skip the header
             fs.Write(romstore, 0, romstore.Length);
             fs.Close();
         }

@@ -75,7 +75,7 @@ namespace Blocktool_Super_Deluxe
                 Process p = new Process();
                 p.StartInfo.FileName = Application.StartupPath + "//xkas.exe";
                 p.StartInfo.CreateNoWindow = true;
-                p.StartInfo.Arguments = "temp.asm temp.bin";
+                p.StartInfo.Arguments = xkasinputasm + " " + xkasoutputbin;
                 p.StartInfo.UseShellExecute = false;
                 p.StartInfo.RedirectStandardOutput = true;
                 p.Start();
