@@ -260,8 +260,8 @@ namespace Blocktool_Super_Deluxe {
         {
             // Never returns 0, so equal IDs compare as unequal both ways; sorting still groups by
             // ID but ordering among equals is not stable.
-            BlockInfo temp = (BlockInfo)obj;
-            if (this.blockid > temp.blockid)
+            BlockInfo other = (BlockInfo)obj;
+            if (this.blockid > other.blockid)
             {
                 return 1;
             }
@@ -291,8 +291,8 @@ namespace Blocktool_Super_Deluxe {
 
         public int CompareTo(object obj)
         {
-            BlockInsertInfo temp = (BlockInsertInfo)obj;
-            if (this.Map16 > temp.Map16)
+            BlockInsertInfo other = (BlockInsertInfo)obj;
+            if (this.Map16 > other.Map16)
             {
                 return 1;
             }
@@ -477,9 +477,9 @@ namespace Blocktool_Super_Deluxe {
                     // The stored value at each hackOffs position is a relative offset inside the
                     // hack; adding the hack's SNES base makes it absolute. Only 3 bytes are
                     // written back, so the fourth byte read here is left untouched.
-                    int temp = BitConverter.ToInt32(rom.ROMStore,offset+RATSsize+hackOffs[i]); //byte[] -> int
-                    temp += General.PC2LoROM(offset + RATSsize,rom.IsSA1);
-                    Array.Copy( BitConverter.GetBytes(temp), 0, rom.ROMStore, offset + RATSsize + hackOffs[i], 3);
+                    int pointer = BitConverter.ToInt32(rom.ROMStore,offset+RATSsize+hackOffs[i]); //byte[] -> int
+                    pointer += General.PC2LoROM(offset + RATSsize,rom.IsSA1);
+                    Array.Copy( BitConverter.GetBytes(pointer), 0, rom.ROMStore, offset + RATSsize + hackOffs[i], 3);
                 }
                 MessageBox.Show("Hack inserted at PC 0x" + Convert.ToString(offset+headersize,16).ToUpper(), "Success", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
@@ -578,11 +578,11 @@ namespace Blocktool_Super_Deluxe {
         public bool InsertBlockROM(BlockInsertInfo bii, BlockDB bdb, ROM rom)
         {
             BlockInfo binfo = new BlockInfo();
-            foreach (BlockInfo bctemp in bdb.BlockDatabase)
+            foreach (BlockInfo b in bdb.BlockDatabase)
             {
-                if (bctemp.BlockID == bii.BlockID)
+                if (b.BlockID == bii.BlockID)
                 {
-                    binfo = bctemp;
+                    binfo = b;
                     break;
                 }
             }
@@ -664,10 +664,10 @@ namespace Blocktool_Super_Deluxe {
                             }
                         }
                         //concatenate
-                        byte[] cc = new byte[file.Length + jumps.Length + table.Length];
-                        Array.Copy(jumps, 0, cc, 0, jumps.Length);
-                        Array.Copy(table, 0, cc, jumps.Length, table.Length);
-                        Array.Copy(file, 0, cc, jumps.Length + table.Length, file.Length);
+                        byte[] bytecode = new byte[file.Length + jumps.Length + table.Length];
+                        Array.Copy(jumps, 0, bytecode, 0, jumps.Length);
+                        Array.Copy(table, 0, bytecode, jumps.Length, table.Length);
+                        Array.Copy(file, 0, bytecode, jumps.Length + table.Length, file.Length);
                         //relocate
                         foreach (int roff in binfo.RelocOffsets)
                         {//LoROM address = banking border + PC address
@@ -677,7 +677,7 @@ namespace Blocktool_Super_Deluxe {
                                 // adding the file's PC start and masking to 16 bits before
                                 // conversion gives the in-bank address written back. An roff past
                                 // the file's end throws and aborts the insert.
-                                Array.Copy(BitConverter.GetBytes(General.PC2LoROM((offset + RATSsize + jumps.Length + table.Length + BitConverter.ToInt16(file, roff)) & 0xffff, rom.IsSA1)), 0, cc, jumps.Length + table.Length + roff, 2);
+                                Array.Copy(BitConverter.GetBytes(General.PC2LoROM((offset + RATSsize + jumps.Length + table.Length + BitConverter.ToInt16(file, roff)) & 0xffff, rom.IsSA1)), 0, bytecode, jumps.Length + table.Length + roff, 2);
                             }
                             catch (ArgumentOutOfRangeException)
                             {
@@ -688,7 +688,7 @@ namespace Blocktool_Super_Deluxe {
                             }
                         }
 
-                        InsertRATS(cc, rom.ROMStore, offset);
+                        InsertRATS(bytecode, rom.ROMStore, offset);
 
                         SetBlockPointer(rom, bii.Map16, offset + RATSsize);
                         return true;

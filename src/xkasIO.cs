@@ -100,17 +100,17 @@ namespace Blocktool_Super_Deluxe
                 // offset 0x80000, copying starts at byte 0x80000.
                 machinelangout = File.ReadAllBytes(xkasoutputbin);
                 //Truncate the file
-                byte[] machinelangout2 = new byte[machinelangout.Length];//Create a new truncated array because blindly resizing is slow
+                byte[] truncated = new byte[machinelangout.Length];//Create a new truncated array because blindly resizing is slow
                 // With SA-1, an offset of 2097152 (0x200000) or more is moved down by that amount.
                 // For example, 0x210000 becomes 0x10000.
                 if (issa1)//hotfix for an SA1 issue where the offset may be over  2097152
                     if (offset >= 2097152)
                         offset -= 2097152;
-                Array.Copy(machinelangout, offset, machinelangout2, 0, machinelangout.Length - offset);
+                Array.Copy(machinelangout, offset, truncated, 0, machinelangout.Length - offset);
                 // Cuts at the first ENDOFFILE marker that WrapASM appended. If the marker isn't
                 // found, the negative search result makes Array.Resize throw.
-                Array.Resize(ref machinelangout2, General.StringSearch(endstring, machinelangout2, 0));
-                machinelangout = machinelangout2;
+                Array.Resize(ref truncated, General.StringSearch(endstring, truncated, 0));
+                machinelangout = truncated;
             }
             else
             {
