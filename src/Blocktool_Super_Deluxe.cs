@@ -452,8 +452,7 @@ namespace Blocktool_Super_Deluxe {
             int[] freespaceOffs = new int[]{ 0x037690, 0x0376A0, 0x0376B0, 0x037720, 0x037730, 0x037780, 0x0377C0, 0x0376C0,
                                 0x0376D0, 0x0376E0};
             int[] hackOffs = { 0x310F, 0x3115 };
-            int offset;
-            offset = FindFreeSpace( rom.ROMStore, expansionoffs, Resources.hack15.Length);
+            int offset = FindFreeSpace( rom.ROMStore, expansionoffs, Resources.hack15.Length);
             if (offset!= -1)
             {
                 InsertRATS(Resources.hack15, rom.ROMStore, offset);
@@ -563,8 +562,7 @@ namespace Blocktool_Super_Deluxe {
         /// <param name="freespace">set to zero if passes border</param>
         private void FFSIndexIncrement(ref int offset, ref int freespace)
         {
-            int oldbank;
-            oldbank = offset / banksize;
+            int oldbank = offset / banksize;
             offset++;
             freespace++;
             // A free run may not cross a 32 KiB bank boundary, so the count restarts at the first

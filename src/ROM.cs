@@ -78,8 +78,7 @@ namespace Blocktool_Super_Deluxe
                         {
                             romstore = data;
                             romfilename = ofd.FileName;
-                            FileInfo fi = new FileInfo(romfilename);
-                            romsafefilename = fi.Name;
+                            romsafefilename = new FileInfo(romfilename).Name;
                             isromloaded = true;
                             // This must run after romstore is filled, because it reads bytes
                             // 0x7FD5 and 0x7FD6 of the image.
