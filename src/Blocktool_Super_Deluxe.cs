@@ -92,18 +92,18 @@ namespace Blocktool_Super_Deluxe {
                 MessageBox.Show("Couldn't save Lunar Magic tooltips because the program can't access " + Path.GetFileNameWithoutExtension(romfilename) + ".dsc", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            foreach (BlockInsertInfo bi in bks.BlockKeys)
+            foreach (BlockInsertInfo bii in bks.BlockKeys)
             {
                 // Each tooltip line is the Map16 number in lowercase hex, a tab, 0, a tab, then
                 // the block's description; a block ID not in the database leaves the description
                 // empty.
-                sw.Write(Convert.ToString(bi.Map16, 16));
+                sw.Write(Convert.ToString(bii.Map16, 16));
                 sw.Write("\t");
                 sw.Write("0");
                 sw.Write("\t");
                 foreach (BlockInfo b in blockdb)
                 {
-                    if (bi.BlockID == b.BlockID)
+                    if (bii.BlockID == b.BlockID)
                     {
                         if (b.BlockDescription != "")
                         {
@@ -746,9 +746,9 @@ namespace Blocktool_Super_Deluxe {
             {
                 if (GetBlockPointer(rom.ROMStore,i) == 0xFFFFFF)
                 {
-                    foreach(BlockInsertInfo bi in bks.BlockKeys)
+                    foreach(BlockInsertInfo bii in bks.BlockKeys)
                     {
-                        if (bi.Map16 == i)
+                        if (bii.Map16 == i)
                         {
                             Array.Resize(ref nomatch, nomatch.Length + 1);
                             nomatch[nomatch.Length - 1] = i;
@@ -764,9 +764,9 @@ namespace Blocktool_Super_Deluxe {
                 else//hack table has a valid pointer
                 {
                     bool found = false;
-                    foreach(BlockInsertInfo bi in bks.BlockKeys)
+                    foreach(BlockInsertInfo bii in bks.BlockKeys)
                     {
-                        if (bi.Map16 == i)
+                        if (bii.Map16 == i)
                         {
                             found = true;
                             break;
@@ -785,11 +785,11 @@ namespace Blocktool_Super_Deluxe {
             //Check insertion record against .db file
             for (int i = 0;i<bks.BlockKeys.Count;i++)
             {
-                BlockInsertInfo bi = (BlockInsertInfo)bks.BlockKeys[i];
+                BlockInsertInfo bii = (BlockInsertInfo)bks.BlockKeys[i];
                 bool idfound = false;
                 foreach (BlockInfo b in bdb.BlockDatabase)
                 {
-                    if (b.BlockID == bi.BlockID)
+                    if (b.BlockID == bii.BlockID)
                     {
                         idfound = true;
                         break;
@@ -798,9 +798,9 @@ namespace Blocktool_Super_Deluxe {
                 if (idfound == false)
                 {
                     Array.Resize(ref removebdb, removebdb.Length + 1);
-                    removebdb[removebdb.Length - 1] = bi.BlockID;
-                    lsremovebdb += bi.BlockID.ToString() + "\n";
-                    DeleteBlockROM(bi.Map16, rom);
+                    removebdb[removebdb.Length - 1] = bii.BlockID;
+                    lsremovebdb += bii.BlockID.ToString() + "\n";
+                    DeleteBlockROM(bii.Map16, rom);
                 }                
             }
             //clear refs to block in.db
@@ -812,8 +812,8 @@ namespace Blocktool_Super_Deluxe {
                 // matches.
                 for (int i = 0; i < bks.BlockKeys.Count; i++)
                 {
-                    BlockInsertInfo bi = (BlockInsertInfo)bks.BlockKeys[i];
-                    if (bi.BlockID == r)
+                    BlockInsertInfo bii = (BlockInsertInfo)bks.BlockKeys[i];
+                    if (bii.BlockID == r)
                     {
                         index = i;
                         break;
